@@ -139,5 +139,9 @@ namespace Cyvelin
         /// 数值超出范围
         /// </summary>
         SYERRORCODE_VALUEOUTOFRANGE,
+        /// <summary>
+        /// 执行成功：SYERRORCODE_SUCCESS 的别名
+        /// </summary>
+        SYERROR_CODE_NONE = SYERRORCODE_SUCCESS,
     }
 }

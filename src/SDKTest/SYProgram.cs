@@ -291,7 +291,7 @@ namespace SDKTest
                                     pfDepthData, pu8Rgb,true) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                             {
                                 // 创建图像矩阵
-                                Mat depthMat = new Mat(rgbdHeight, rgbdWidth, MatType.CV_16UC1, pfDepthData, 0);
+                                Mat depthMat = Mat.FromPixelData(rgbdHeight, rgbdWidth, MatType.CV_16UC1, pfDepthData, 0);
                                 // Pixel count of the aligned image; the colour buffer below holds
                                 // 3 bytes for each.
                                 int size = rgbdWidth * rgbdHeight;
@@ -340,7 +340,7 @@ namespace SDKTest
 
 
                                 // 非opencv接口调用方法 显示彩色图像的方式
-                                Mat rgbImage = new Mat(rgbdHeight, rgbdWidth, MatType.CV_8UC3, pu8Rgb, 0);
+                                Mat rgbImage = Mat.FromPixelData(rgbdHeight, rgbdWidth, MatType.CV_8UC3, pu8Rgb, 0);
                                 // 显示彩色图像
                                 Cv2.CvtColor(rgbImage, depth8U, ColorConversionCodes.RGB2BGR);
                                 // The colour window receives the aligned colour image, converted
@@ -397,7 +397,7 @@ namespace SDKTest
 
                                             // The Mat wraps the raw pixels in place; no copy is
                                             // made.
-                                            Mat image = new Mat(
+                                            Mat image = Mat.FromPixelData(
                                                 frameDataInfo.m_nFrameHeight,
                                                 frameDataInfo.m_nFrameWidth,
                                                 MatType.CV_16UC1,
@@ -577,7 +577,7 @@ namespace SDKTest
                                                 byte* pRawData = (byte*)frameData.m_pData.ToPointer();
                                                 pRawData += totalBytes;
                                                 IntPtr pImg = (IntPtr)pRawData;
-                                                Mat image = new Mat(
+                                                Mat image = Mat.FromPixelData(
                                                     frameDataInfo.m_nFrameHeight,
                                                     frameDataInfo.m_nFrameWidth,
                                                     MatType.CV_16UC1,
@@ -611,7 +611,7 @@ namespace SDKTest
 
                                             // IR is read as 16 bits per pixel at the current
                                             // offset.
-                                            Mat image = new Mat(frameDataInfo.m_nFrameHeight, frameDataInfo.m_nFrameWidth, MatType.CV_16UC1, pImg);
+                                            Mat image = Mat.FromPixelData(frameDataInfo.m_nFrameHeight, frameDataInfo.m_nFrameWidth, MatType.CV_16UC1, pImg);
 
                                             Mat dest8UImage = new Mat();
                                             // Fixed scaling to 8 bit instead of a min-max stretch:
@@ -638,7 +638,7 @@ namespace SDKTest
                                                 // Colour is read as two 8-bit channels per pixel,
                                                 // the packed YUY2 layout the conversion below
                                                 // expects.
-                                                Mat image = new Mat(
+                                                Mat image = Mat.FromPixelData(
                                                     frameDataInfo.m_nFrameHeight,
                                                     frameDataInfo.m_nFrameWidth,
                                                     MatType.CV_8UC2,
