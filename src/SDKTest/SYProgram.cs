@@ -52,6 +52,11 @@ namespace SDKTest
         /// </summary>
         private static Point curMousePoint = new Point(-1, -1);
         /// <summary>
+        /// on_mouse as the delegate that Cv2.SetMouseCallback hands to native code; kept in a
+        /// static field so the garbage collector does not free it while the windows are open.
+        /// </summary>
+        private static readonly MouseCallback g_onMouse = on_mouse;
+        /// <summary>
         /// Mouse callback in OpenCV's handler signature. A left press, or a move while the flags
         /// are exactly LButton, prints the pixel and stores it; any other event whose flags are
         /// exactly LButton clears the point to (-1, -1). Flags are compared with ==, so a move with
@@ -106,6 +111,7 @@ namespace SDKTest
                         // This name must match the raw_ name used in the raw branch of
                         // ProcessFrameData, or the image goes to a separate window.
                         Cv2.NamedWindow(string.Format("raw_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("raw_{0}", nDeviceID), g_onMouse);
                     }
                     break;
                 case Cyvelin.SYStreamType.SYSTREAMTYPE_DEPTH:
@@ -116,6 +122,7 @@ namespace SDKTest
                             Cv2.DestroyWindow(string.Format("raw_{0}", nDeviceID));
                         }
                         Cv2.NamedWindow(string.Format("depth_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("depth_{0}", nDeviceID), g_onMouse);
                     }
                     break;
                 case Cyvelin.SYStreamType.SYSTREAMTYPE_RGB:
@@ -125,6 +132,7 @@ namespace SDKTest
                             Cv2.DestroyWindow(string.Format("depth_{0}", nDeviceID));
                         }
                         Cv2.NamedWindow(string.Format("RGB_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("RGB_{0}", nDeviceID), g_onMouse);
                     }
                     break;
                 case Cyvelin.SYStreamType.SYSTREAMTYPE_DEPTHIR:
@@ -136,7 +144,9 @@ namespace SDKTest
                         // Depth and IR frames arrive in one bundle and are drawn to these two
                         // windows, named like those in ProcessFrameData.
                         Cv2.NamedWindow(string.Format("depth_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("depth_{0}", nDeviceID), g_onMouse);
                         Cv2.NamedWindow(string.Format("ir_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("ir_{0}", nDeviceID), g_onMouse);
                     }
                     break;
                 case Cyvelin.SYStreamType.SYSTREAMTYPE_DEPTHRGB:
@@ -148,7 +158,9 @@ namespace SDKTest
                         // Depth and colour windows for the combined stream; only an IR window is
                         // closed first.
                         Cv2.NamedWindow(string.Format("depth_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("depth_{0}", nDeviceID), g_onMouse);
                         Cv2.NamedWindow(string.Format("RGB_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("RGB_{0}", nDeviceID), g_onMouse);
                     }
                     break;
                 case Cyvelin.SYStreamType.SYSTREAMTYPE_DEPTHIRRGB:
@@ -156,8 +168,11 @@ namespace SDKTest
                         // No bDestroyOld handling in this case: all three windows are opened and
                         // nothing is closed.
                         Cv2.NamedWindow(string.Format("depth_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("depth_{0}", nDeviceID), g_onMouse);
                         Cv2.NamedWindow(string.Format("ir_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("ir_{0}", nDeviceID), g_onMouse);
                         Cv2.NamedWindow(string.Format("RGB_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("RGB_{0}", nDeviceID), g_onMouse);
                     }
                     break;
                 case Cyvelin.SYStreamType.SYSTREAMTYPE_RGBD:
@@ -173,7 +188,9 @@ namespace SDKTest
                         // These two names must match the ones ProcessFrameData uses in its RGBD
                         // branch.
                         Cv2.NamedWindow(string.Format("RGBD_depth_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("RGBD_depth_{0}", nDeviceID), g_onMouse);
                         Cv2.NamedWindow(string.Format("RGBD_RGB_{0}", nDeviceID), WindowFlags.Normal);
+                        Cv2.SetMouseCallback(string.Format("RGBD_RGB_{0}", nDeviceID), g_onMouse);
                     }
                     break;
                 default:
