@@ -189,26 +189,41 @@ EXPORT int OpenDevice(DeviceInfo *deviceInfo)
     return result == DEVICENOTEXIST ? result : SUCCESS;
 }
 
-EXPORT int GetDeviceSN(uint32_t id, int32_t *nLength, char *strSN)
+/* SN and hardware version, derived from the device's type and ID. */
+static int deviceText(uint32_t id, int hardware, int32_t *nLength, char *buffer)
 {
     Device *d;
-    char sn[64];
+    char text[64];
     int result = lookup(id, &d);
     if (result != SUCCESS)
         return result;
-    snprintf(sn, sizeof(sn), "%s-%06u", models[d->type].name, id);
-    return copyString(sn, nLength, strSN);
+    if (hardware)
+        snprintf(text, sizeof(text), "HW%d.%u", d->type, id);
+    else
+        snprintf(text, sizeof(text), "%s-%06u", models[d->type].name, id);
+    return copyString(text, nLength, buffer);
+}
+
+EXPORT int GetDeviceSN(uint32_t id, int32_t *nLength, char *strSN)
+{
+    return deviceText(id, 0, nLength, strSN);
 }
 
 EXPORT int GetDeviceHWVersion(uint32_t id, int32_t *nLength, char *strHWVersion)
 {
-    Device *d;
-    char version[64];
-    int result = lookup(id, &d);
-    if (result != SUCCESS)
-        return result;
-    snprintf(version, sizeof(version), "HW%d.%u", d->type, id);
-    return copyString(version, nLength, strHWVersion);
+    return deviceText(id, 1, nLength, strHWVersion);
+}
+
+/* Length-then-fill for lists: a null array only reports the count, an array gets at most
+   *nCount entries. */
+static int copyList(const int *list, int n, int32_t *nCount, int32_t *array)
+{
+    if (array)
+        for (int i = 0; i < n && i < *nCount; i++)
+            array[i] = list[i];
+    else
+        *nCount = n;
+    return SUCCESS;
 }
 
 EXPORT int QueryDeviceSupportFrameType(uint32_t id, int32_t *nCount, int32_t *pSupportType)
@@ -221,12 +236,7 @@ EXPORT int QueryDeviceSupportFrameType(uint32_t id, int32_t *nCount, int32_t *pS
     types[n++] = SUPPORT_DEPTH;
     if (models[d->type].rgb[0])
         types[n++] = SUPPORT_RGB;
-    if (pSupportType)
-        for (int i = 0; i < n && i < *nCount; i++)
-            pSupportType[i] = types[i];
-    else
-        *nCount = n;
-    return SUCCESS;
+    return copyList(types, n, nCount, pSupportType);
 }
 
 EXPORT int QueryDeviceSupportResolution(uint32_t id, int32_t supportType, int32_t *nCount,
@@ -246,12 +256,7 @@ EXPORT int QueryDeviceSupportResolution(uint32_t id, int32_t supportType, int32_
         return UNKOWNFRAMETYPE;
     while (list[n])
         n++;
-    if (pResolution)
-        for (int i = 0; i < n && i < *nCount; i++)
-            pResolution[i] = list[i];
-    else
-        *nCount = n;
-    return SUCCESS;
+    return copyList(list, n, nCount, pResolution);
 }
 
 EXPORT int SetFrameResolution(uint32_t id, int32_t frameType, int32_t resolution)
