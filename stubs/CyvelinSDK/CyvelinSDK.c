@@ -434,9 +434,13 @@ EXPORT int GetDepthColor(uint32_t id, int32_t nCount, const uint16_t *pDepth, ui
     for (int i = 0; i < nCount; i++) {
         double t = (pDepth[i] - 500) / 4000.0;
         t = t < 0 ? 0 : t > 1 ? 1 : t;
-        pColor[3 * i] = pDepth[i] ? clampByte(255 * (1 - t)) : 0;
-        pColor[3 * i + 1] = pDepth[i] ? clampByte(255 * (1 - (t > 0.5 ? 2 * t - 1 : 1 - 2 * t))) : 0;
-        pColor[3 * i + 2] = pDepth[i] ? clampByte(255 * t) : 0;
+        if (!pDepth[i]) {
+            pColor[3 * i] = pColor[3 * i + 1] = pColor[3 * i + 2] = 0;
+            continue;
+        }
+        pColor[3 * i] = clampByte(255 * (1 - t));
+        pColor[3 * i + 1] = clampByte(255 * (1 - (t > 0.5 ? 2 * t - 1 : 1 - 2 * t)));
+        pColor[3 * i + 2] = clampByte(255 * t);
     }
     return SUCCESS;
 }
