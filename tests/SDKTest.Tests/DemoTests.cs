@@ -53,7 +53,7 @@ namespace SDKTest.Tests
             demo.Key("depth_1", "H");
             demo.Key("depth_1", "P");
             foreach (int size in new[] { 640 * 480, 320 * 240, 640 * 480, 640 * 480, 640 * 480 })
-                Assert.Equal(size, Points(demo.Next("File saved to: ")));
+                Assert.Equal(size, Points(SavedFile(demo)));
             Assert.DoesNotContain(demo.Output, line => line.Contains("errorcode"));
         }
 
@@ -63,10 +63,10 @@ namespace SDKTest.Tests
             using var demo = new Demo("CS30_DUAL");
             demo.Key("depth_1", "L");
             demo.Key("depth_1", "P");
-            Assert.Equal(320 * 240, Points(demo.Next("File saved to: ")));
+            Assert.Equal(320 * 240, Points(SavedFile(demo)));
             demo.Key("depth_1", "H");
             demo.Key("depth_1", "P");
-            Assert.Equal(640 * 480, Points(demo.Next("File saved to: ")));
+            Assert.Equal(640 * 480, Points(SavedFile(demo)));
             Assert.DoesNotContain(demo.Output, line => line.Contains("errorcode"));
         }
 
@@ -120,7 +120,7 @@ namespace SDKTest.Tests
             string folder = Path.Combine(demo.WorkDir, "pcldata");
             foreach (var (device, size) in new[] { (1, 320 * 240), (2, 640 * 480) })
             {
-                string path = demo.Next("File saved to: ").Substring("File saved to: ".Length);
+                string path = SavedFile(demo);
                 Assert.Equal(folder, Path.GetDirectoryName(path));
                 Assert.StartsWith($"{device}_PointCloudData_", Path.GetFileName(path));
                 string[] lines = File.ReadAllLines(path);
@@ -151,8 +151,10 @@ namespace SDKTest.Tests
 
         static int Value(string line) => int.Parse(line.Substring(line.LastIndexOf(':') + 1));
 
-        static int Points(string savedLine) =>
-            int.Parse(File.ReadLines(savedLine.Substring("File saved to: ".Length))
-                .Single(line => line.StartsWith("POINTS ")).Substring("POINTS ".Length));
+        /// <summary>Waits for the next point cloud the demo saves and returns its path.</summary>
+        static string SavedFile(Demo demo) => demo.Next("File saved to: ").Substring("File saved to: ".Length);
+
+        static int Points(string path) =>
+            int.Parse(File.ReadLines(path).Single(line => line.StartsWith("POINTS ")).Substring("POINTS ".Length));
     }
 }
