@@ -294,11 +294,10 @@ namespace SDKTest
                                                                 for (int j = 0; j < nDataSize; j++)
                                                                 {
                                                                     // 获取RGB
-                                                                    byte[] temArray = new byte[4] {0x00,pDepthColorArr[j * 3],
-                                                                                                         pDepthColorArr[j * 3 + 1],
-                                                                                                         pDepthColorArr[j * 3 + 2]};
-                                                                    uint value32Bits = BitConverter.ToUInt32(temArray, 0); // 将字节数组转换为无符号32位整数
-                                                                    writer.WriteLine($"{pCVecPtrData[j].m_fltX} {pCVecPtrData[j].m_fltY} {pCVecPtrData[j].m_fltZ} {value32Bits}");
+                                                                    uint value32Bits = (uint)(pDepthColorArr[j * 3] << 16 |
+                                                                                              pDepthColorArr[j * 3 + 1] << 8 |
+                                                                                              pDepthColorArr[j * 3 + 2]); // 0x00RRGGBB, the PCD rgb layout
+                                                                    writer.WriteLine(FormattableString.Invariant($"{pCVecPtrData[j].m_fltX} {pCVecPtrData[j].m_fltY} {pCVecPtrData[j].m_fltZ} {value32Bits}"));
                                                                 }
                                                             }
 

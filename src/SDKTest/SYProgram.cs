@@ -552,22 +552,21 @@ namespace SDKTest
                                                                     Cyvelin.SYPointCloudData* p3DPoints = (Cyvelin.SYPointCloudData*)pPointCloudData.ToPointer();
                                                                     for (int j = 0; j < size; j++)
                                                                     {
-                                                                        // Packs a leading zero and the pixel's three colour
-                                                                        // bytes into one uint; BitConverter follows machine
-                                                                        // byte order, so on a little-endian machine bytes
-                                                                        // 10, 20 and 30 give 10*256 + 20*65536 + 30*16777216
-                                                                        // = 504629760.
-                                                                        uint rgbValue = BitConverter.ToUInt32(new byte[] {
-                                                                        0,  // Alpha (not used)
-                                                                        pu8ColorBuf[j * 3],  // Red
-                                                                        pu8ColorBuf[j * 3 + 1],  // Green
+                                                                        // Packs the pixel's three colour bytes as 0x00RRGGBB,
+                                                                        // the layout of the PCD rgb field, so bytes 10, 20
+                                                                        // and 30 give 10*65536 + 20*256 + 30 = 660510.
+                                                                        uint rgbValue = (uint)(
+                                                                        pu8ColorBuf[j * 3] << 16 |  // Red
+                                                                        pu8ColorBuf[j * 3 + 1] << 8 |  // Green
                                                                         pu8ColorBuf[j * 3 + 2]   // Blue
-                                                                    }, 0);
+                                                                    );
 
-                                                                        // Write the point cloud data along with the RGB color value
-                                                                        writer.WriteLine(
+                                                                        // Write the point cloud data along with the RGB color
+                                                                        // value; invariant, since PCD needs a decimal point
+                                                                        // whatever the machine's culture.
+                                                                        writer.WriteLine(FormattableString.Invariant(
                                                                             $"{p3DPoints[j].m_fltX} {p3DPoints[j].m_fltY} {p3DPoints[j].m_fltZ} {rgbValue}"
-                                                                        );
+                                                                        ));
                                                                     }
                                                                 }
                                                                 Console.WriteLine("File saved to: " + filePath);

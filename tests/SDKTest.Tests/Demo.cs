@@ -14,8 +14,9 @@ namespace SDKTest.Tests
 {
     /// <summary>
     /// The built demo, started as its users start it, against the camera stand-in with the given
-    /// CYVELIN_SIM_DEVICES, in a working folder of its own. Its standard output is collected line
-    /// by line; keys and clicks go to its OpenCV windows through xdotool.
+    /// CYVELIN_SIM_DEVICES, in a working folder of its own, and in the given locale where one is
+    /// named. Its standard output is collected line by line; keys and clicks go to its OpenCV
+    /// windows through xdotool.
     /// </summary>
     public sealed class Demo : IDisposable
     {
@@ -28,13 +29,14 @@ namespace SDKTest.Tests
 
         public string WorkDir { get; } = Directory.CreateTempSubdirectory("sdktest-").FullName;
 
-        public Demo(string devices)
+        public Demo(string devices, string? locale = null)
         {
             string demoDir = typeof(Demo).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>()
                 .Single(a => a.Key == "DemoDir").Value!;
             var start = new ProcessStartInfo("dotnet") { WorkingDirectory = WorkDir, RedirectStandardOutput = true };
             start.ArgumentList.Add(Path.Combine(demoDir, "SDKTest.dll"));
             start.Environment["CYVELIN_SIM_DEVICES"] = devices;
+            if (locale != null) start.Environment["LC_ALL"] = locale;
             process = new Process { StartInfo = start };
             process.OutputDataReceived += (_, e) =>
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -114,7 +115,8 @@ namespace SDKTest.Tests
         [Fact]
         public void PSavesOnePointCloudFilePerCamera()
         {
-            using var demo = new Demo("CS20_SINGLE,CS30_DUAL");
+            // A locale whose decimal separator is a comma: the file keeps the point all the same.
+            using var demo = new Demo("CS20_SINGLE,CS30_DUAL", "de_DE.UTF-8");
             demo.Window("RGB_2");
             demo.Key("depth_1", "P");
             string folder = Path.Combine(demo.WorkDir, "pcldata");
@@ -133,10 +135,13 @@ namespace SDKTest.Tests
                 Assert.All(points, p =>
                 {
                     Assert.Equal(4, p.Length);
-                    Assert.All(p.Take(3), n => float.Parse(n));
-                    uint.Parse(p[3]);
+                    Assert.All(p.Take(3), n => Number(n));
+                    Assert.InRange(uint.Parse(p[3]), 0u, 0xFFFFFFu);
                 });
-                Assert.Contains(points, p => float.Parse(p[2]) != 0);
+                Assert.Contains(points, p => Number(p[2]) != 0);
+                // rgb is 0x00RRGGBB, and the stand-in colours the nearest depths red.
+                uint nearest = uint.Parse(points.MinBy(p => Number(p[2]))![3]);
+                Assert.True(nearest >> 16 > (nearest & 0xFF), $"nearest point's rgb {nearest:X6} is not red");
             }
             Assert.Equal(2, Directory.GetFiles(folder).Length);
         }
@@ -148,6 +153,8 @@ namespace SDKTest.Tests
             demo.Click("depth_1", 37, 52);
             Assert.Equal("x:37 y:52", demo.Next("x:"));
         }
+
+        static float Number(string text) => float.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
 
         static int Value(string line) => int.Parse(line.Substring(line.LastIndexOf(':') + 1));
 
