@@ -739,6 +739,7 @@ namespace SDKTest
 
                         bool isBack = false;
                         var key = Cv2.WaitKey(30);
+                        if (key >= 'a' && key <= 'z') key -= 'a' - 'A';//lower-case letter keys act as upper-case
                         switch (key)
                         {
                             case 27://Esc推出Demo程序

@@ -1231,8 +1231,10 @@ namespace SDKTest
 
                             // WaitKey also processes the OpenCV window events so the images
                             // redraw; it returns -1 when no key arrives within 30 ms, which
-                            // matches no case.
+                            // matches no case. A lower-case letter is matched as its upper-case
+                            // ConsoleKey value, so l and L do the same.
                             int key = Cv2.WaitKey(30);
+                            if (key >= 'a' && key <= 'z') key -= 'a' - 'A';
                             switch (key)
                             {
                                 // Closes every window before leaving; the streams are stopped

@@ -105,7 +105,8 @@ namespace SDKTest.Tests
                 demo.Key("depth_1", key);
                 bool read = bool.Parse(demo.Next($"Get{name} success").Split(':')[1]);
                 Assert.Equal($"Set{name} success, {name}:{!read}", demo.Next($"Set{name} success"));
-                demo.Key("depth_1", key);
+                // The lower-case letter, typed without shift, does the same.
+                demo.Key("depth_1", key.ToLowerInvariant());
                 Assert.Equal($"Get{name} success, {name}:{!read}", demo.Next($"Get{name} success"));
                 Assert.Equal($"Set{name} success, {name}:{read}", demo.Next($"Set{name} success"));
             }
