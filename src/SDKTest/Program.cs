@@ -1049,7 +1049,7 @@ namespace SDKTest
                             default:
                                 break;
                         }
-                        if (isBack)
+                        if (isBack || Array.IndexOf(bOpenDevices, true) < 0)//no device streams: no window can take a key
                         {
                             break;
                         }

@@ -1204,7 +1204,8 @@ namespace SDKTest
                         bool bExitLoop;
 
                         // Main loop: poll every streaming device once, then wait up to 30 ms for a
-                        // key and act on it. The loop ends only through key code 27.
+                        // key and act on it. The loop ends through key code 27, or at once when
+                        // no device is streaming, since then no window can take a key.
                         do
                         {
                             
@@ -1643,7 +1644,7 @@ namespace SDKTest
                                     }
                                     break;
                             }
-                        } while (!bExitLoop);
+                        } while (!bExitLoop && Array.IndexOf(bOpenStreaming, true) >= 0);
 
                         // Stops only the streams that started successfully during setup.
                         for (uint i = 0; i < (uint)nNum; i++)
