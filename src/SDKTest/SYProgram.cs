@@ -453,8 +453,9 @@ namespace SDKTest
                                                 frameDataInfo.m_nFrameWidth,
                                                 MatType.CV_8UC3
                                           );
-                                        // cut_depth8U receives the channel-swapped colour image
-                                        // and is the Mat handed to the depth window.
+                                        // cut_depth8U receives the channel-swapped colour image,
+                                        // or the grey fallback, and is the Mat handed to the
+                                        // depth window.
                                         Mat cut_depth8U = new Mat(
                                                 frameDataInfo.m_nFrameHeight,
                                                 frameDataInfo.m_nFrameWidth,
@@ -589,7 +590,8 @@ namespace SDKTest
                                             {
                                                 // Grey fallback when GetDepthColor fails: the 16-bit
                                                 // depth at the current offset is wrapped, stretched
-                                                // to 0..255 and copied into three channels.
+                                                // to 0..255 and copied into the three channels of
+                                                // the shown cut_depth8U.
                                                 byte* pRawData = (byte*)frameData.m_pData.ToPointer();
                                                 pRawData += totalBytes;
                                                 IntPtr pImg = (IntPtr)pRawData;
@@ -605,7 +607,7 @@ namespace SDKTest
                                                 Cv2.Normalize(image, image32F, 0, 255, NormTypes.MinMax, -1);
                                                 Cv2.ConvertScaleAbs(image32F, dImage, 1, 0);
                                                 //保留灰度
-                                                Cv2.CvtColor(dImage, dColorImage, ColorConversionCodes.GRAY2RGB);
+                                                Cv2.CvtColor(dImage, cut_depth8U, ColorConversionCodes.GRAY2RGB);
                                             }
                                         }
                                         // Uses the depth_ window name that CreateOpencvWindow
