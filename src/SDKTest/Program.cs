@@ -168,7 +168,7 @@ namespace SDKTest
 
                                     UInt16* pDepth = (UInt16*)(IntPtr)frameData.m_pData;
                                     int nDepthSize = mapFrameSize[SYFrameType.SYFRAMETYPE_DEPTH];
-                                    pDepth += mapFrameSize[SYFrameType.SYFRAMETYPE_DEPTH];
+                                    pDepth += mapFrameSize[SYFrameType.SYFRAMETYPE_DEPTH] / sizeof(UInt16);
 
                                     byte* pRgb = (byte*)(IntPtr)frameData.m_pData;
                                     pRgb += mapFrameSize[SYFrameType.SYFRAMETYPE_RGB];
@@ -359,7 +359,7 @@ namespace SDKTest
                                         strWindowName = string.Format("RGB_{0}", nDeviceID);
 
                                         IsImgWindow(strWindowName, mRGB3);
-                                        nPerDataSize += frameInfo.m_nFrameHeight * frameInfo.m_nFrameWidth * 3 / 2;
+                                        nPerDataSize += frameInfo.m_nFrameHeight * frameInfo.m_nFrameWidth * 2;
                                         break;
                                     default:
                                         break;

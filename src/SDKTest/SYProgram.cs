@@ -287,10 +287,10 @@ namespace SDKTest
                             // GetRGBD.
                             var depthInfo = Marshal.PtrToStructure<Cyvelin.SYFrameInfo>(IntPtr.Add(frameData.m_pFrameInfo, depthFrameInfoIndex * Marshal.SizeOf(typeof(Cyvelin.SYFrameInfo))));
                             // Base of the shared data buffer; the depth frame is reached by adding
-                            // its recorded start index to this pointer.
+                            // its recorded start index, a byte count, to this pointer as ushorts.
                             ushort* pDepthData = (ushort*)frameData.m_pData.ToPointer();
                             int depthStartIndex = startIndexMap[Cyvelin.SYFrameType.SYFRAMETYPE_DEPTH];
-                            pDepthData += depthStartIndex;
+                            pDepthData += depthStartIndex / sizeof(ushort);
 
                             // 指针获取图像数据
                             byte* pRGBData = (byte*)frameData.m_pData.ToPointer();
@@ -679,11 +679,9 @@ namespace SDKTest
                                                 Cv2.CvtColor(image, image2, ColorConversionCodes.YUV2RGB_YUY2);
                                                 Cv2.CvtColor(image2, image3, ColorConversionCodes.BGR2RGB);
                                                 IsImgWindow(string.Format("RGB_{0}", nDeviceID), image3);
-                                                // Advances width*height*3/2 bytes, for example
-                                                // 3110400 for 1920x1080; the product is formed
-                                                // before the division, so only the final result is
-                                                // truncated.
-                                                totalBytes += frameDataInfo.m_nFrameHeight * frameDataInfo.m_nFrameWidth * 3 / 2;
+                                                // Advances 2 bytes per pixel, the YUY2 size read
+                                                // above, for example 4147200 for 1920x1080.
+                                                totalBytes += frameDataInfo.m_nFrameHeight * frameDataInfo.m_nFrameWidth * 2;
                                             }
                                         }
                                     }
