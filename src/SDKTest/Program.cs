@@ -115,7 +115,7 @@ namespace SDKTest
             }
         }
 
-        public static void IsImgWindow(string windowName, Mat imgData)
+        public static void ShowImgWindow(string windowName, Mat imgData)
         {
             Cv2.ImShow(windowName, imgData);
         }
@@ -195,12 +195,12 @@ namespace SDKTest
                                             Cv2.CvtColor(adjMap, colorDepth, ColorConversionCodes.GRAY2BGR);
                                         }
                                         string strWindowName = string.Format("RGBD_depth_{0}", nDeviceID);
-                                        IsImgWindow(strWindowName, colorDepth);
+                                        ShowImgWindow(strWindowName, colorDepth);
 
                                         Mat mRGB = new Mat(nHeight, nWidth, MatType.CV_8UC3, pRGB);
                                         Cv2.CvtColor(mRGB, colorDepth, ColorConversionCodes.RGB2BGR);
                                         strWindowName = string.Format("RGBD_RGB_{0}", nDeviceID);
-                                        IsImgWindow(strWindowName, colorDepth);
+                                        ShowImgWindow(strWindowName, colorDepth);
                                     }
                                 }
                                 finally
@@ -237,7 +237,7 @@ namespace SDKTest
                                             Mat color = new Mat(frameInfo.m_nFrameHeight, frameInfo.m_nFrameWidth, MatType.CV_8UC3);
                                             Cv2.CvtColor(adjMap, color, ColorConversionCodes.GRAY2BGR);
                                             string strRawWindowName = string.Format("raw_{0}", nDeviceID);
-                                            IsImgWindow(strRawWindowName, color);
+                                            ShowImgWindow(strRawWindowName, color);
                                             nPerDataSize += frameInfo.m_nFrameWidth * frameInfo.m_nFrameHeight * 2;
                                         }
                                         break;
@@ -327,7 +327,7 @@ namespace SDKTest
 
                                         strWindowName = string.Format("depth_{0}", nDeviceID);
 
-                                        IsImgWindow(strWindowName, colorDepth);
+                                        ShowImgWindow(strWindowName, colorDepth);
                                         nPerDataSize += frameInfo.m_nFrameHeight * frameInfo.m_nFrameWidth * 2;
                                         break;
                                     case SYFrameType.SYFRAMETYPE_IR:
@@ -343,7 +343,7 @@ namespace SDKTest
 
                                         strWindowName = string.Format("ir_{0}", nDeviceID);
 
-                                        IsImgWindow(strWindowName, colorIR);
+                                        ShowImgWindow(strWindowName, colorIR);
                                         nPerDataSize += frameInfo.m_nFrameHeight * frameInfo.m_nFrameWidth * 2;
 
                                         break;
@@ -358,7 +358,7 @@ namespace SDKTest
                                         Cv2.CvtColor(mRGB2, mRGB3, ColorConversionCodes.RGB2BGR);
                                         strWindowName = string.Format("RGB_{0}", nDeviceID);
 
-                                        IsImgWindow(strWindowName, mRGB3);
+                                        ShowImgWindow(strWindowName, mRGB3);
                                         nPerDataSize += frameInfo.m_nFrameHeight * frameInfo.m_nFrameWidth * 2;
                                         break;
                                     default:

@@ -203,7 +203,7 @@ namespace SDKTest
         /// OpenCV opens a new window for a name it does not know, so a mismatched name shows the
         /// image elsewhere rather than failing.
         /// </summary>
-        public static void IsImgWindow( string windowName, Mat imgData)
+        public static void ShowImgWindow( string windowName, Mat imgData)
         {
             Cv2.ImShow(windowName, imgData);
         }
@@ -353,7 +353,7 @@ namespace SDKTest
 
                                 // Shown first because depth8U is overwritten just below with the
                                 // colour image.
-                                IsImgWindow(string.Format("RGBD_depth_{0}", nDeviceID), depth8U);
+                                ShowImgWindow(string.Format("RGBD_depth_{0}", nDeviceID), depth8U);
 
 
                                 // 非opencv接口调用方法 显示彩色图像的方式
@@ -362,7 +362,7 @@ namespace SDKTest
                                 Cv2.CvtColor(rgbImage, depth8U, ColorConversionCodes.RGB2BGR);
                                 // The colour window receives the aligned colour image, converted
                                 // into the reused depth8U Mat.
-                                IsImgWindow(string.Format("RGBD_RGB_{0}", nDeviceID),depth8U);
+                                ShowImgWindow(string.Format("RGBD_RGB_{0}", nDeviceID),depth8U);
                             }
                         }
                         finally
@@ -435,7 +435,7 @@ namespace SDKTest
                                           );
                                             Cv2.CvtColor(dImage, dColorImage, ColorConversionCodes.GRAY2RGB);
 
-                                            IsImgWindow(string.Format("raw_{0}", nDeviceID), dColorImage);
+                                            ShowImgWindow(string.Format("raw_{0}", nDeviceID), dColorImage);
                                             // Advances 2 bytes per pixel, for example 153600 for a
                                             // 320x240 raw frame.
                                             totalBytes += frameDataInfo.m_nFrameWidth * frameDataInfo.m_nFrameHeight * 2;
@@ -612,7 +612,7 @@ namespace SDKTest
                                         }
                                         // Uses the depth_ window name that CreateOpencvWindow
                                         // makes for every stream type containing depth.
-                                        IsImgWindow(string.Format("depth_{0}", nDeviceID), cut_depth8U);
+                                        ShowImgWindow(string.Format("depth_{0}", nDeviceID), cut_depth8U);
                                         // Depth is 2 bytes per pixel, so a 320x240 depth frame
                                         // moves the next frame, such as IR in a depth-and-IR
                                         // stream, to byte 153600.
@@ -638,7 +638,7 @@ namespace SDKTest
                                             // and 172 or more shows as 255.
                                             Cv2.ConvertScaleAbs(image, dest8UImage, 0.9, 100);
 
-                                            IsImgWindow(string.Format("ir_{0}", nDeviceID), dest8UImage);
+                                            ShowImgWindow(string.Format("ir_{0}", nDeviceID), dest8UImage);
                                             // Advances 2 bytes per pixel, the same as depth.
                                             totalBytes += (frameDataInfo.m_nFrameHeight * frameDataInfo.m_nFrameWidth * 2);
                                            
@@ -678,7 +678,7 @@ namespace SDKTest
                                                 // and third channels are swapped before display.
                                                 Cv2.CvtColor(image, image2, ColorConversionCodes.YUV2RGB_YUY2);
                                                 Cv2.CvtColor(image2, image3, ColorConversionCodes.BGR2RGB);
-                                                IsImgWindow(string.Format("RGB_{0}", nDeviceID), image3);
+                                                ShowImgWindow(string.Format("RGB_{0}", nDeviceID), image3);
                                                 // Advances 2 bytes per pixel, the YUY2 size read
                                                 // above, for example 4147200 for 1920x1080.
                                                 totalBytes += frameDataInfo.m_nFrameHeight * frameDataInfo.m_nFrameWidth * 2;
