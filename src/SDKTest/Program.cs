@@ -742,11 +742,11 @@ namespace SDKTest
                         if (key >= 'a' && key <= 'z') key -= 'a' - 'A';//lower-case letter keys act as upper-case
                         switch (key)
                         {
-                            case 27://Esc推出Demo程序
+                            case (int)ConsoleKey.Escape://Esc推出Demo程序
                                 isBack = true;
                                 Cv2.DestroyAllWindows();
                                 break;
-                            case 76://L-Light Change Resolution to low
+                            case (int)ConsoleKey.L://L-Light Change Resolution to low
                                 {
                                     for (int i = 0; i < nDeviceLen; i++)
                                     {
@@ -800,7 +800,7 @@ namespace SDKTest
                                     }
                                 }
                                 break;
-                            case 72://H-Light Change Resolution to High
+                            case (int)ConsoleKey.H://H-Light Change Resolution to High
                                 {
                                     for (int i = 0; i < nDeviceLen; i++)
                                     {
@@ -854,7 +854,7 @@ namespace SDKTest
                                     }
                                 }
                                 break;
-                            case 85://U-Change intergraltime+
+                            case (int)ConsoleKey.U://U-Change intergraltime+
                                 {
                                     for (int i = 0; i < nDeviceLen; i++)
                                     {
@@ -901,7 +901,7 @@ namespace SDKTest
                                     }
                                 }
                                 break;
-                            case 68://D-Change intergraltime-
+                            case (int)ConsoleKey.D://D-Change intergraltime-
                                 {
                                     for (int i = 0; i < nDeviceLen; i++)
                                     {
@@ -948,7 +948,7 @@ namespace SDKTest
                                     }
                                 }
                                 break;
-                            case 70://F-Filter
+                            case (int)ConsoleKey.F://F-Filter
                                 {
                                     for (int i = 0; i < nDeviceLen; i++)
                                     {
@@ -977,7 +977,7 @@ namespace SDKTest
                                     }
                                 }
                                 break;
-                            case 77://M-Mirror
+                            case (int)ConsoleKey.M://M-Mirror
                                 {
                                     for (int i = 0; i < nDeviceLen; i++)
                                     {
@@ -1006,7 +1006,7 @@ namespace SDKTest
                                     }
                                 }
                                 break;
-                            case 73://I-Filp
+                            case (int)ConsoleKey.I://I-Filp
                                 {
                                     for (int i = 0; i < nDeviceLen; i++)
                                     {
@@ -1035,7 +1035,7 @@ namespace SDKTest
                                     }
                                 }
                                 break;
-                            case 80://P-SavePCL
+                            case (int)ConsoleKey.P://P-SavePCL
                                 {
                                     for (int i = 0; i < nDeviceLen; i++)
                                     {

@@ -1199,12 +1199,12 @@ namespace SDKTest
                             }
                         }
 
-                        // Reset to false after every polling pass; only key code 27 sets it to
+                        // Reset to false after every polling pass; only the Esc key sets it to
                         // true.
                         bool bExitLoop;
 
                         // Main loop: poll every streaming device once, then wait up to 30 ms for a
-                        // key and act on it. The loop ends through key code 27, or at once when
+                        // key and act on it. The loop ends through the Esc key, or at once when
                         // no device is streaming, since then no window can take a key.
                         do
                         {
@@ -1240,7 +1240,7 @@ namespace SDKTest
                             {
                                 // Closes every window before leaving; the streams are stopped
                                 // after the loop.
-                                case 27:
+                                case (int)ConsoleKey.Escape:
                                     bExitLoop = true;
                                     Cv2.DestroyAllWindows();
                                     break;
