@@ -136,7 +136,7 @@ namespace SDKTest
                         Dictionary<SYFrameType, int> mapFrameSize = new Dictionary<SYFrameType, int>();
 
                         int nPerDataSize = 0;
-                        frameData = (SYFrameData)Marshal.PtrToStructure(pFrameData, typeof(SYFrameData));
+                        frameData = Marshal.PtrToStructure<SYFrameData>(pFrameData);
                         //遍历获取各帧数据在数据缓冲区中的偏移量,并建立字典，方便通过SYFrameType检索
                         for (int i = 0; i < frameData.m_nFrameCount; i++)
                         {
@@ -166,11 +166,11 @@ namespace SDKTest
                                     IntPtr iPtrDepth = System.IntPtr.Add(frameData.m_pFrameInfo, idepth * Marshal.SizeOf(typeof(SYFrameInfo)));
                                     SYFrameInfo frameInfoDepth = Marshal.PtrToStructure<SYFrameInfo>(iPtrDepth);
 
-                                    UInt16* pDepth = (UInt16*)(IntPtr)frameData.m_pData;
+                                    UInt16* pDepth = (UInt16*)frameData.m_pData;
                                     int nDepthSize = mapFrameSize[SYFrameType.SYFRAMETYPE_DEPTH];
                                     pDepth += mapFrameSize[SYFrameType.SYFRAMETYPE_DEPTH] / sizeof(UInt16);
 
-                                    byte* pRgb = (byte*)(IntPtr)frameData.m_pData;
+                                    byte* pRgb = (byte*)frameData.m_pData;
                                     pRgb += mapFrameSize[SYFrameType.SYFRAMETYPE_RGB];
 
                                     if (SYSDKInterface.GetRGBD(nDeviceID, frameInfoDepth.m_nFrameWidth, frameInfoDepth.m_nFrameHeight, pDepth, nWidth, nHeight, pRgb, nWidth, nHeight, pRGBDDepth, pRGB) == SYErrorCode.SYERRORCODE_SUCCESS)
@@ -215,7 +215,7 @@ namespace SDKTest
                     {
                         ////遍历数据缓冲区各帧数据,根据帧的类型做不同处理,这里只作opencv显示及clple存图,收到RGB、RAW、Depth、Depth+IR数据，
                         int nPerDataSize = 0;
-                        frameData = (SYFrameData)Marshal.PtrToStructure(pFrameData, typeof(SYFrameData));
+                        frameData = Marshal.PtrToStructure<SYFrameData>(pFrameData);
                         if (frameData.m_pFrameInfo != IntPtr.Zero)
                         {
                             for (int i = 0; i < frameData.m_nFrameCount; i++)
@@ -226,7 +226,7 @@ namespace SDKTest
                                 {
                                     case SYFrameType.SYFRAMETYPE_RAW:
                                         {
-                                            byte* pRAW = (byte*)(IntPtr)frameData.m_pData;
+                                            byte* pRAW = (byte*)frameData.m_pData;
                                             pRAW += nPerDataSize;
                                             IntPtr pRAW_1 = (IntPtr)pRAW;
                                             Mat mRaw = new Mat(frameInfo.m_nFrameHeight, frameInfo.m_nFrameWidth, MatType.CV_16UC1, pRAW_1);
@@ -246,7 +246,7 @@ namespace SDKTest
                                         byte[] pDepthColorArr = new byte[nDataSize * 3];
                                         Mat colorDepth = new Mat(frameInfo.m_nFrameHeight, frameInfo.m_nFrameWidth, MatType.CV_8UC3);
                                         Mat colorDepth2 = new Mat(frameInfo.m_nFrameHeight, frameInfo.m_nFrameWidth, MatType.CV_8UC3);
-                                        byte* pDepth = (byte*)(IntPtr)frameData.m_pData;
+                                        byte* pDepth = (byte*)frameData.m_pData;
                                         pDepth += nPerDataSize;
                                         string strWindowName = null;
 
@@ -262,7 +262,7 @@ namespace SDKTest
                                                     IntPtr pPointCloudData = Marshal.AllocHGlobal(nDataSize * Marshal.SizeOf(typeof(SYPointCloudData)));
                                                     try
                                                     {
-                                                        if (SYSDKInterface.GetDepthPointCloud(nDeviceID, frameInfo.m_nFrameWidth, frameInfo.m_nFrameHeight, (IntPtr)(pDepth), pPointCloudData, false) == SYErrorCode.SYERRORCODE_SUCCESS)
+                                                        if (SYSDKInterface.GetDepthPointCloud(nDeviceID, frameInfo.m_nFrameWidth, frameInfo.m_nFrameHeight, (IntPtr)pDepth, pPointCloudData, false) == SYErrorCode.SYERRORCODE_SUCCESS)
                                                         {
                                                             // 获取程序当前目录， 创建pcldata目录
                                                             string strCurrentDirectory = Directory.GetCurrentDirectory();
@@ -314,7 +314,7 @@ namespace SDKTest
                                         }
                                         else
                                         {
-                                            byte* pDepthRAW = (byte*)(IntPtr)frameData.m_pData;
+                                            byte* pDepthRAW = (byte*)frameData.m_pData;
                                             pDepthRAW += nPerDataSize;
                                             IntPtr pDepthRAW_1 = (IntPtr)pDepthRAW;
                                             Mat mDepthMat = new Mat(frameInfo.m_nFrameHeight, frameInfo.m_nFrameWidth, MatType.CV_16UC1, pDepthRAW_1);
@@ -331,7 +331,7 @@ namespace SDKTest
                                         nPerDataSize += frameInfo.m_nFrameHeight * frameInfo.m_nFrameWidth * 2;
                                         break;
                                     case SYFrameType.SYFRAMETYPE_IR:
-                                        byte* pIR = (byte*)(IntPtr)frameData.m_pData;
+                                        byte* pIR = (byte*)frameData.m_pData;
                                         pIR += nPerDataSize;
 
                                         IntPtr pIR_1 = (IntPtr)pIR;
@@ -348,7 +348,7 @@ namespace SDKTest
 
                                         break;
                                     case SYFrameType.SYFRAMETYPE_RGB:
-                                        byte* pRgb = (byte*)(IntPtr)frameData.m_pData;
+                                        byte* pRgb = (byte*)frameData.m_pData;
                                         pRgb += nPerDataSize;
                                         IntPtr pRgb_I = (IntPtr)pRgb;
                                         Mat mRGB = new Mat(frameInfo.m_nFrameHeight, frameInfo.m_nFrameWidth, MatType.CV_8UC2, pRgb_I);

@@ -248,7 +248,7 @@ namespace SDKTest
                     int currentStartIndex = 0;
                     // Copies the bundle header out of native memory into a managed struct; the
                     // pointers inside it still point into SDK memory.
-                    var frameData = (Cyvelin.SYFrameData)Marshal.PtrToStructure(pFrameData, typeof(Cyvelin.SYFrameData));
+                    var frameData = Marshal.PtrToStructure<Cyvelin.SYFrameData>(pFrameData);
 
                     // 1. 解析帧数据，并将对应的数据都转换为对应的FrameType
                     for (int i = 0; i < frameData.m_nFrameCount; i++)
@@ -258,7 +258,7 @@ namespace SDKTest
                         var info = Marshal.PtrToStructure<Cyvelin.SYFrameInfo>(IntPtr.Add(frameData.m_pFrameInfo, i * Marshal.SizeOf(typeof(Cyvelin.SYFrameInfo))));
                         frameInfoIndexMap.Add(info.m_frameType, i);
                         startIndexMap.Add(info.m_frameType, currentStartIndex);
-                        currentStartIndex += info.m_nFrameHeight * info.m_nFrameWidth * (2);
+                        currentStartIndex += info.m_nFrameHeight * info.m_nFrameWidth * 2;
                     }
 
                     // The aligned view needs both a depth and a colour frame in the bundle; if
@@ -327,7 +327,7 @@ namespace SDKTest
                                     // Marshal.Copy writes size*3 bytes straight into the Mat's
                                     // pixel memory, which fits because a newly created 8UC3 Mat of
                                     // this size is continuous and exactly that long.
-                                    System.Runtime.InteropServices.Marshal.Copy(
+                                    Marshal.Copy(
                                         pu8ColorBuf,
                                         0,
                                         cut_depth8U.Data,
@@ -383,11 +383,10 @@ namespace SDKTest
                     // Per-frame path: frames are decoded in the order of their info records, with
                     // totalBytes holding the byte offset in m_pData where the current frame
                     // starts.
-                    var frameData = (Cyvelin.SYFrameData)Marshal.PtrToStructure(
-                        pFrameData, typeof(Cyvelin.SYFrameData));
+                    var frameData = Marshal.PtrToStructure<Cyvelin.SYFrameData>(pFrameData);
 
                     // A null info array leaves the whole bundle undrawn.
-                    if (frameData.m_pFrameInfo != System.IntPtr.Zero)
+                    if (frameData.m_pFrameInfo != IntPtr.Zero)
                     {
                         for (int i = 0; i < frameData.m_nFrameCount; i++)
                         {
@@ -474,7 +473,7 @@ namespace SDKTest
                                             // channels one and three are swapped into cut_depth8U,
                                             // and the same bytes are reused as the point colours
                                             // if a cloud is saved.
-                                            if (Cyvelin.SYSDKInterface.GetDepthColor(nDeviceID, size, (System.IntPtr)pDepthData, pu8ColorBuf) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
+                                            if (Cyvelin.SYSDKInterface.GetDepthColor(nDeviceID, size, (IntPtr)pDepthData, pu8ColorBuf) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                             {                                         
                                                 // Copies size*3 bytes into the continuous pixel
                                                 // memory of dColorImage.
@@ -510,7 +509,7 @@ namespace SDKTest
                                                             // pPointCloudData; only a success code leads to a
                                                             // file.
                                                             if (Cyvelin.SYSDKInterface.GetDepthPointCloud(nDeviceID, frameDataInfo.m_nFrameWidth, frameDataInfo.m_nFrameHeight,
-                                                                (System.IntPtr)pDepthData, (System.IntPtr)pPointCloudData, false) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
+                                                                (IntPtr)pDepthData, pPointCloudData, false) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                             {
                                                                 // Assuming the folder 'pcldata' is in the root folder of the build directory of the application.
                                                                 var folderPath = Path.Combine(Directory.GetCurrentDirectory(), "pcldata");
