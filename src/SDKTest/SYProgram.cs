@@ -225,13 +225,13 @@ namespace SDKTest
                 return;
             }
 
-            Cyvelin.SYStreamType frameType;
+            Cyvelin.SYStreamType streamType;
             // The stream type decides the path: RGBD uses GetRGBD, every other type is decoded
             // frame by frame.
-            if (g_mapStreamType.TryGetValue(nDeviceID, out frameType))
+            if (g_mapStreamType.TryGetValue(nDeviceID, out streamType))
             {
                 // 检查流类型是否为 RGBD
-                if (frameType == Cyvelin.SYStreamType.SYSTREAMTYPE_RGBD)
+                if (streamType == Cyvelin.SYStreamType.SYSTREAMTYPE_RGBD)
                 {
                     //6. 直接获取颜色信息时，如果帧类型要求为【RGB入流，修改OpenCV显示参数为Mat-RGB图像正常显示】
 
@@ -275,7 +275,7 @@ namespace SDKTest
                         int rgbdHeight = rgbInfo.m_nFrameHeight;
 
                         // 2.获取depth深度信息
-                        IntPtr pfDepthData = Marshal.AllocHGlobal(rgbdWidth * rgbdHeight * Marshal.SizeOf(typeof(ushort))); 
+                        IntPtr pRGBDDepth = Marshal.AllocHGlobal(rgbdWidth * rgbdHeight * Marshal.SizeOf(typeof(ushort))); 
                         // 保存对齐后的颜色数据
                         IntPtr pu8Rgb = Marshal.AllocHGlobal(rgbdWidth * rgbdHeight * 3);
                         // Both unmanaged buffers are allocated before this try and freed in its
@@ -305,10 +305,10 @@ namespace SDKTest
                                     depthInfo.m_nFrameWidth, depthInfo.m_nFrameHeight, pDepthData,
                                     rgbdWidth, rgbdHeight,
                                     pRGBData, rgbdWidth, rgbdHeight,
-                                    pfDepthData, pu8Rgb,true) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
+                                    pRGBDDepth, pu8Rgb,true) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                             {
                                 // 创建图像矩阵
-                                Mat depthMat = Mat.FromPixelData(rgbdHeight, rgbdWidth, MatType.CV_16UC1, pfDepthData, 0);
+                                Mat depthMat = Mat.FromPixelData(rgbdHeight, rgbdWidth, MatType.CV_16UC1, pRGBDDepth, 0);
                                 // Pixel count of the aligned image; the colour buffer below holds
                                 // 3 bytes for each.
                                 int size = rgbdWidth * rgbdHeight;
@@ -322,7 +322,7 @@ namespace SDKTest
                                 // pu8ColorBuf. On success those bytes are copied into cut_depth8U
                                 // and channels one and three are swapped into depth8U; on failure
                                 // a grey image is built instead.
-                                if (Cyvelin.SYSDKInterface.GetDepthColor(nDeviceID, size, pfDepthData, pu8ColorBuf) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
+                                if (Cyvelin.SYSDKInterface.GetDepthColor(nDeviceID, size, pRGBDDepth, pu8ColorBuf) == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                 {
                                     // Marshal.Copy writes size*3 bytes straight into the Mat's
                                     // pixel memory, which fits because a newly created 8UC3 Mat of
@@ -344,11 +344,11 @@ namespace SDKTest
                                     // 4500, a value of 2500 becomes 128; ConvertScaleAbs then
                                     // stores it as 8 bit and GRAY2RGB copies it into three
                                     // channels.
-                                    Mat norDepth32F = new Mat();
-                                    Mat depthMat16 = new Mat(depthMat.Size(), MatType.CV_8UC1);
-                                    Cv2.Normalize(depthMat, norDepth32F, 0, 255, NormTypes.MinMax, -1);
-                                    Cv2.ConvertScaleAbs(norDepth32F, depthMat16, 1, 0);
-                                    Cv2.CvtColor(depthMat16, depth8U, ColorConversionCodes.GRAY2RGB);
+                                    Mat norDepth = new Mat();
+                                    Mat depthMat8U = new Mat(depthMat.Size(), MatType.CV_8UC1);
+                                    Cv2.Normalize(depthMat, norDepth, 0, 255, NormTypes.MinMax, -1);
+                                    Cv2.ConvertScaleAbs(norDepth, depthMat8U, 1, 0);
+                                    Cv2.CvtColor(depthMat8U, depth8U, ColorConversionCodes.GRAY2RGB);
                                 }
 
                                 // Shown first because depth8U is overwritten just below with the
@@ -369,7 +369,7 @@ namespace SDKTest
                         {
                             // Freed after display; depthMat and rgbImage wrap these buffers and
                             // must not be touched after this point.
-                            Marshal.FreeHGlobal(pfDepthData);
+                            Marshal.FreeHGlobal(pRGBDDepth);
                             Marshal.FreeHGlobal(pu8Rgb);
                         }
                     }
@@ -489,13 +489,13 @@ namespace SDKTest
         
 
                                                 //获取深度点云数据
-                                                Boolean bRead;
+                                                Boolean bSavePCL;
                                                 // A save runs only when the P key has set this
                                                 // device's flag; a device with no entry in the map
                                                 // never saves.
-                                                if (g_mapSavePCL.TryGetValue(nDeviceID, out bRead))
+                                                if (g_mapSavePCL.TryGetValue(nDeviceID, out bSavePCL))
                                                 {
-                                                    if (bRead)
+                                                    if (bSavePCL)
                                                     {
                                                         // One SYPointCloudData per depth pixel, allocated
                                                         // only for a requested save and freed in the finally
@@ -601,10 +601,10 @@ namespace SDKTest
                                                     pImg
                                                 );
 
-                                                Mat image32F = new Mat();
+                                                Mat norImage = new Mat();
                                                 Mat dImage = new Mat(image.Size(), MatType.CV_8UC1);
-                                                Cv2.Normalize(image, image32F, 0, 255, NormTypes.MinMax, -1);
-                                                Cv2.ConvertScaleAbs(image32F, dImage, 1, 0);
+                                                Cv2.Normalize(image, norImage, 0, 255, NormTypes.MinMax, -1);
+                                                Cv2.ConvertScaleAbs(norImage, dImage, 1, 0);
                                                 //保留灰度
                                                 Cv2.CvtColor(dImage, cut_depth8U, ColorConversionCodes.GRAY2RGB);
                                             }
@@ -662,22 +662,22 @@ namespace SDKTest
                                                     pImg
                                                 );
 
-                                                Mat image2 = new Mat(
+                                                Mat rgbImage = new Mat(
                                                     frameDataInfo.m_nFrameHeight,
                                                     frameDataInfo.m_nFrameWidth,
                                                     MatType.CV_8UC3
                                                    );
 
-                                                Mat image3 = new Mat(
+                                                Mat bgrImage = new Mat(
                                                        frameDataInfo.m_nFrameHeight,
                                                         frameDataInfo.m_nFrameWidth,
                                                         MatType.CV_8UC3
                                                        );
                                                 // YUY2 is decoded to three channels, then the first
                                                 // and third channels are swapped before display.
-                                                Cv2.CvtColor(image, image2, ColorConversionCodes.YUV2RGB_YUY2);
-                                                Cv2.CvtColor(image2, image3, ColorConversionCodes.BGR2RGB);
-                                                ShowImgWindow(string.Format("RGB_{0}", nDeviceID), image3);
+                                                Cv2.CvtColor(image, rgbImage, ColorConversionCodes.YUV2RGB_YUY2);
+                                                Cv2.CvtColor(rgbImage, bgrImage, ColorConversionCodes.BGR2RGB);
+                                                ShowImgWindow(string.Format("RGB_{0}", nDeviceID), bgrImage);
                                                 // Advances 2 bytes per pixel, the YUY2 size read
                                                 // above, for example 4147200 for 1920x1080.
                                                 totalBytes += frameDataInfo.m_nFrameHeight * frameDataInfo.m_nFrameWidth * 2;
@@ -853,7 +853,7 @@ namespace SDKTest
 
                                 //3.3 查询FrameType【数据类型】
                                 Int32 nFrameTypeLength = 0;
-                                Cyvelin.SYSupportType[] type = null;
+                                Cyvelin.SYSupportType[] supportTypes = null;
                                 // Frame types are listed first and, for each one, its supported
                                 // resolutions; this only prints and does not affect the setup
                                 // below.
@@ -864,9 +864,9 @@ namespace SDKTest
                                     {
                                         // Array sized from the first call and filled by the
                                         // second.
-                                        type = new Cyvelin.SYSupportType[nFrameTypeLength];
+                                        supportTypes = new Cyvelin.SYSupportType[nFrameTypeLength];
 
-                                        errorCode = Cyvelin.SYSDKInterface.QueryDeviceSupportFrameType(devices[i].m_nDeviceID, ref nFrameTypeLength, type);                                       
+                                        errorCode = Cyvelin.SYSDKInterface.QueryDeviceSupportFrameType(devices[i].m_nDeviceID, ref nFrameTypeLength, supportTypes);                                       
                                         if (errorCode == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                         {
                                             if (nFrameTypeLength > 0)
@@ -875,23 +875,23 @@ namespace SDKTest
                                                 {                                                    
                                                     // Each frame type is printed before its own
                                                     // resolution query.
-                                                    Console.WriteLine("FrameType{0}:{1}", k, type[k]);
+                                                    Console.WriteLine("FrameType{0}:{1}", k, supportTypes[k]);
 
                                                     Int32 nFrameResLength = 0;
-                                                    Cyvelin.SYResolution[] sr = null;
+                                                    Cyvelin.SYResolution[] resolutions = null;
 
-                                                    // Resolution list for frame type type[k], fetched
-                                                    // with the same two-call pattern.
-                                                    errorCode = Cyvelin.SYSDKInterface.QueryDeviceSupportResolution(devices[i].m_nDeviceID, type[k], ref nFrameResLength, null);
+                                                    // Resolution list for supportTypes[k], fetched with the
+                                                    // same two-call pattern.
+                                                    errorCode = Cyvelin.SYSDKInterface.QueryDeviceSupportResolution(devices[i].m_nDeviceID, supportTypes[k], ref nFrameResLength, null);
                                                     if (errorCode == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                     {
                                                         if (nFrameResLength > 0)
                                                         {
                                                             // Array sized from the first call; the second call
                                                             // fills it.
-                                                            sr = new Cyvelin.SYResolution[nFrameResLength];
+                                                            resolutions = new Cyvelin.SYResolution[nFrameResLength];
 
-                                                            errorCode = Cyvelin.SYSDKInterface.QueryDeviceSupportResolution(devices[i].m_nDeviceID, type[k], ref nFrameResLength, sr);
+                                                            errorCode = Cyvelin.SYSDKInterface.QueryDeviceSupportResolution(devices[i].m_nDeviceID, supportTypes[k], ref nFrameResLength, resolutions);
                                                             if (errorCode == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                             {
                                                                 if (nFrameResLength > 0)
@@ -900,7 +900,7 @@ namespace SDKTest
                                                                     {
                                                                         // Prints each resolution with the index of its frame
                                                                         // type.
-                                                                        Console.WriteLine("FrameType{0}:{1},Resolution{2}:{3}", k, type[k], j, sr[j]);
+                                                                        Console.WriteLine("FrameType{0}:{1},Resolution{2}:{3}", k, supportTypes[k], j, resolutions[j]);
 
                                                                     }
                                                                 }
