@@ -551,7 +551,7 @@ namespace SDKTest
                                                 if (errCode == SYErrorCode.SYERRORCODE_SUCCESS)
                                                 {
                                                     //存储每个设备打开取流的流的类型,方便后面做不同处理
-                                                    if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out SYStreamType oldType))
+                                                    if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out _))
                                                     {
                                                         g_mapStreamType[nDeviceInfo[i].m_nDeviceID] = syStreamType;
                                                     }
@@ -583,7 +583,7 @@ namespace SDKTest
                                                 errCode = SYSDKInterface.StartStreaming(nDeviceInfo[i].m_nDeviceID, syStreamType);
                                                 if (errCode == SYErrorCode.SYERRORCODE_SUCCESS)
                                                 {
-                                                    if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out SYStreamType oldType))
+                                                    if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out _))
                                                     {
                                                         g_mapStreamType[nDeviceInfo[i].m_nDeviceID] = syStreamType;
                                                     }
@@ -618,7 +618,7 @@ namespace SDKTest
                                                     errCode = SYSDKInterface.StartStreaming(nDeviceInfo[i].m_nDeviceID, syStreamType);
                                                     if (errCode == SYErrorCode.SYERRORCODE_SUCCESS)
                                                     {
-                                                        if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out SYStreamType oldType))
+                                                        if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out _))
                                                         {
                                                             g_mapStreamType[nDeviceInfo[i].m_nDeviceID] = syStreamType;
                                                         }
@@ -652,7 +652,7 @@ namespace SDKTest
                                                 if (errCode == SYErrorCode.SYERRORCODE_SUCCESS)
                                                 {
                                                     //存储每个设备打开取流的流的类型,方便后面做不同处理
-                                                    if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out SYStreamType oldType))
+                                                    if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out _))
                                                     {
                                                         g_mapStreamType[nDeviceInfo[i].m_nDeviceID] = syStreamType;
                                                     }
@@ -686,7 +686,7 @@ namespace SDKTest
                                                 if (errCode == SYErrorCode.SYERRORCODE_SUCCESS)
                                                 {
                                                     //存储每个设备打开取流的流的类型,方便后面做不同处理
-                                                    if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out SYStreamType oldType))
+                                                    if (g_mapStreamType.TryGetValue(nDeviceInfo[i].m_nDeviceID, out _))
                                                     {
                                                         g_mapStreamType[nDeviceInfo[i].m_nDeviceID] = syStreamType;
                                                     }

@@ -969,7 +969,7 @@ namespace SDKTest
                                                 {
                                                     // Overwrites an existing entry or adds a new one for
                                                     // this device ID.
-                                                    if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out Cyvelin.SYStreamType showType))
+                                                    if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out _))
                                                     {
                                                         g_mapStreamType[devices[i].m_nDeviceID] = streamType;
                                                     }
@@ -1009,7 +1009,7 @@ namespace SDKTest
                                                 errorCode = Cyvelin.SYSDKInterface.StartStreaming(devices[i].m_nDeviceID, streamType);
                                                 if (errorCode == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                 {
-                                                    if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out Cyvelin.SYStreamType showType))
+                                                    if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out _))
                                                     {
                                                         g_mapStreamType[devices[i].m_nDeviceID] = streamType;
                                                     }
@@ -1044,7 +1044,7 @@ namespace SDKTest
                                                 errorCode = Cyvelin.SYSDKInterface.StartStreaming(devices[i].m_nDeviceID, streamType);
                                                 if (errorCode == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                 {
-                                                    if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out Cyvelin.SYStreamType showType))
+                                                    if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out _))
                                                     {
                                                         g_mapStreamType[devices[i].m_nDeviceID] = streamType;
                                                     }
@@ -1084,7 +1084,7 @@ namespace SDKTest
                                                     errorCode = Cyvelin.SYSDKInterface.StartStreaming(devices[i].m_nDeviceID, streamType);
                                                     if (errorCode == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                     {
-                                                        if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out Cyvelin.SYStreamType showType))
+                                                        if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out _))
                                                         {
                                                             g_mapStreamType[devices[i].m_nDeviceID] = streamType;
                                                         }
@@ -1121,7 +1121,7 @@ namespace SDKTest
                                                 errorCode = Cyvelin.SYSDKInterface.StartStreaming(devices[i].m_nDeviceID, streamType);
                                                 if (errorCode == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                 {
-                                                    if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out Cyvelin.SYStreamType showType))
+                                                    if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out _))
                                                     {
                                                         g_mapStreamType[devices[i].m_nDeviceID] = streamType;
                                                     }
@@ -1161,7 +1161,7 @@ namespace SDKTest
                                                     errorCode = Cyvelin.SYSDKInterface.StartStreaming(devices[i].m_nDeviceID, streamType);
                                                     if (errorCode == Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                     {
-                                                        if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out Cyvelin.SYStreamType showType))
+                                                        if (g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out _))
                                                         {
                                                             g_mapStreamType[devices[i].m_nDeviceID] = streamType;
                                                         }
@@ -1259,7 +1259,7 @@ namespace SDKTest
                                                         // RGBD, is skipped; continue moves the for loop on
                                                         // to the next device.
                                                         if (!g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out Cyvelin.SYStreamType streamType) || 
-                                                            g_mapStreamType[devices[i].m_nDeviceID] == Cyvelin.SYStreamType.SYSTREAMTYPE_RGBD)
+                                                            streamType == Cyvelin.SYStreamType.SYSTREAMTYPE_RGBD)
                                                         {
                                                             continue;
                                                         }
@@ -1287,7 +1287,7 @@ namespace SDKTest
                                                         // Re-applies the recorded stream type after the
                                                         // resolutions have been set.
                                                         errorCode = Cyvelin.SYSDKInterface.ChangeStreaming(devices[i].m_nDeviceID, 
-                                                            g_mapStreamType[devices[i].m_nDeviceID]);
+                                                            streamType);
 
                                                         if (errorCode != Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                         {
@@ -1312,7 +1312,7 @@ namespace SDKTest
                                                             }
 
                                                             errorCode = Cyvelin.SYSDKInterface.ChangeStreaming(devices[i].m_nDeviceID, 
-                                                                g_mapStreamType[devices[i].m_nDeviceID]);
+                                                                streamType);
                                                             if (errorCode != Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                             {
                                                                 PrintErrorCode("ChangeFrameResolution ChangeStreaming", errorCode);
@@ -1339,7 +1339,7 @@ namespace SDKTest
                                                         // Same skip rule as the L key: no recorded stream or
                                                         // an RGBD stream leaves the device alone.
                                                         if (!g_mapStreamType.TryGetValue(devices[i].m_nDeviceID, out Cyvelin.SYStreamType streamType) || 
-                                                            g_mapStreamType[devices[i].m_nDeviceID] == Cyvelin.SYStreamType.SYSTREAMTYPE_RGBD)
+                                                            streamType == Cyvelin.SYStreamType.SYSTREAMTYPE_RGBD)
                                                         {
                                                             continue;
                                                         }
@@ -1366,7 +1366,7 @@ namespace SDKTest
 
                                                         // Re-applies the recorded stream type so the new
                                                         // resolutions are used.
-                                                        errorCode = Cyvelin.SYSDKInterface.ChangeStreaming(devices[i].m_nDeviceID, g_mapStreamType[devices[i].m_nDeviceID]);
+                                                        errorCode = Cyvelin.SYSDKInterface.ChangeStreaming(devices[i].m_nDeviceID, streamType);
                                                         
                                                         if (errorCode != Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                         {
@@ -1389,7 +1389,7 @@ namespace SDKTest
                                                                 PrintErrorCode("SetFrameResolution Depth High", errorCode);
                                                             }                                                           
 
-                                                            errorCode = Cyvelin.SYSDKInterface.ChangeStreaming(devices[i].m_nDeviceID, g_mapStreamType[devices[i].m_nDeviceID]);
+                                                            errorCode = Cyvelin.SYSDKInterface.ChangeStreaming(devices[i].m_nDeviceID, streamType);
                                                             
                                                             if (errorCode != Cyvelin.SYErrorCode.SYERROR_CODE_NONE)
                                                             {
